@@ -240,16 +240,16 @@ public class FIGHTCONTROL : MonoBehaviour {
 			wintimer--;
 			
 			if (wintimer < 25){
-			((JOINTCONTROLER) larm.GetComponent(typeof(JOINTCONTROLER))).hp = 135;
-			((JOINTCONTROLER) lshoulder.GetComponent(typeof(JOINTCONTROLER))).hp = 90;
-			((JOINTCONTROLER) rarm.GetComponent(typeof(JOINTCONTROLER))).hp = 135;
-			((JOINTCONTROLER) rshoulder.GetComponent(typeof(JOINTCONTROLER))).hp = -90;
+			((JOINTCONTROLER) larm.GetComponent(typeof(JOINTCONTROLER))).targetpos = 135;
+			((JOINTCONTROLER) lshoulder.GetComponent(typeof(JOINTCONTROLER))).targetpos = 90;
+			((JOINTCONTROLER) rarm.GetComponent(typeof(JOINTCONTROLER))).targetpos = 135;
+			((JOINTCONTROLER) rshoulder.GetComponent(typeof(JOINTCONTROLER))).targetpos = -90;
 			}
 			else {
-			((JOINTCONTROLER) larm.GetComponent(typeof(JOINTCONTROLER))).hp = -135;
-			((JOINTCONTROLER) lshoulder.GetComponent(typeof(JOINTCONTROLER))).hp = 90;
-			((JOINTCONTROLER) rarm.GetComponent(typeof(JOINTCONTROLER))).hp = -135;
-			((JOINTCONTROLER) rshoulder.GetComponent(typeof(JOINTCONTROLER))).hp = -90;
+			((JOINTCONTROLER) larm.GetComponent(typeof(JOINTCONTROLER))).targetpos = -135;
+			((JOINTCONTROLER) lshoulder.GetComponent(typeof(JOINTCONTROLER))).targetpos = 90;
+			((JOINTCONTROLER) rarm.GetComponent(typeof(JOINTCONTROLER))).targetpos = -135;
+			((JOINTCONTROLER) rshoulder.GetComponent(typeof(JOINTCONTROLER))).targetpos = -90;
 			}
 			
 			if (wintimer < 1){
