@@ -16,7 +16,7 @@ public static class Engine {
 	public static Vector2? finger;
 	// Set by Application.Quit: the host stops running frames.
 	public static bool quit;
-	public static int frames;
+	internal static int frames;
 	internal static readonly List<GameObject> destroyed = new List<GameObject>();
 	static bool fingerDown;
 
