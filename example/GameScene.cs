@@ -1,5 +1,6 @@
 // The game's scene and prefabs, built in code with the field values that the engine's inspector
 // would give them; the start and the tests load the same one.
+using System;
 using UnityEngine;
 
 public static class GameScene {
@@ -50,6 +51,16 @@ public static class GameScene {
 		GARBETROINTRO intro = Child(null, "INTRO", 0, 0, 0).AddComponent<GARBETROINTRO>();
 		intro.garbetrotex = Blank("logo");
 		intro.gamestart = game;
+	}
+
+	// An object of the scene by its path from a root, such as "ENEMY1(Clone)/Head".
+	public static GameObject Find (string path){
+		string[] names = path.Split('/', 2);
+		Transform found = GameObject.Find(names[0])?.transform;
+		if (found != null && names.Length > 1){
+			found = found.Find(names[1]);
+		}
+		return found?.gameObject ?? throw new ArgumentException("no " + path + " in the scene");
 	}
 
 	// A prefab: a torso and, as its siblings, the eleven limbs on hinges and the belt.

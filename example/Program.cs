@@ -28,7 +28,7 @@ while (!Engine.quit && (line = Console.ReadLine()) != null){
 			Engine.keys.Add(Enum.Parse<KeyCode>(words[1]));
 			break;
 		case "hit":
-			Engine.Contact(Find(words[1]), Find(words[2]), float.Parse(words[3]));
+			Engine.Contact(GameScene.Find(words[1]), GameScene.Find(words[2]), float.Parse(words[3]));
 			break;
 		default:
 			throw new FormatException();
@@ -61,14 +61,4 @@ void Show (){
 		string joints = string.Join(" ", GameScene.limbs.Select(limb => $"{limb} {torso.parent.Find(limb).hingeJoint.angle:F0}"));
 		Console.WriteLine($"  {torso.parent.name}/{torso.name} at {torso.position} heading {heading:F0} hp {fighter.hp} alive {fighter.alive} joints {joints}");
 	}
-}
-
-// An object of the scene by its path from a root, such as "ENEMY1(Clone)/Head".
-GameObject Find (string path){
-	string[] names = path.Split('/', 2);
-	Transform found = GameObject.Find(names[0])?.transform;
-	if (found != null && names.Length > 1){
-		found = found.Find(names[1]);
-	}
-	return found?.gameObject ?? throw new ArgumentException("no " + path + " in the scene");
 }

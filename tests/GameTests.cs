@@ -43,21 +43,17 @@ public class GameTests {
 		Run(45);
 	}
 
-	static GameObject Part (string path){
-		string[] names = path.Split('/');
-		return GameObject.Find(names[0]).transform.Find(names[1]).gameObject;
-	}
 
 	static T Script<T> (GameObject gameObject) where T : Component { return (T)gameObject.GetComponent(typeof(T)); }
 	static GAMEMANAGER Manager { get { return Script<GAMEMANAGER>(GameObject.Find("GAMEMANAGER")); } }
-	static float Angle (string path){ return Part(path).transform.hingeJoint.angle; }
+	static float Angle (string path){ return GameScene.Find(path).transform.hingeJoint.angle; }
 	static bool Playing (string sound){ return Script<AudioSource>(GameObject.Find(sound)).isPlaying; }
-	static Color Belt (int level){ return Part("ENEMY" + level + "(Clone)/BELT").transform.renderer.material.color; }
+	static Color Belt (int level){ return GameScene.Find("ENEMY" + level + "(Clone)/BELT").transform.renderer.material.color; }
 	static bool Drawn (string texture){ return Engine.drawn.Any(drawn => drawn.texture.name == texture); }
 
 	// A fast hand on the enemy's head, then time for the next enemy to come and stand in guard.
 	static void Kill (int level){
-		Engine.Contact(Part("ENEMY" + level + "(Clone)/Head"), Part("PLAYER(Clone)/R.Hand"), 8);
+		Engine.Contact(GameScene.Find("ENEMY" + level + "(Clone)/Head"), GameScene.Find("PLAYER(Clone)/R.Hand"), 8);
 		Run(25);
 	}
 
@@ -86,8 +82,8 @@ public class GameTests {
 		Tap(100, 150);
 		Assert.True(Playing("game music"));
 		Assert.False(Playing("menu music"));
-		Assert.Equal(-4, Part("PLAYER(Clone)/TorsoPlayer").transform.position.x);
-		Assert.Equal(4, Part("ENEMY1(Clone)/Torso").transform.position.x);
+		Assert.Equal(-4, GameScene.Find("PLAYER(Clone)/TorsoPlayer").transform.position.x);
+		Assert.Equal(4, GameScene.Find("ENEMY1(Clone)/Torso").transform.position.x);
 	}
 
 	[Fact]
@@ -124,7 +120,7 @@ public class GameTests {
 	public void JointsTurnToTheirTargetUnlessTheirHpIsGone (){
 		Fight();
 		Assert.InRange(Angle("PLAYER(Clone)/L.Shoulder"), -91, -89);
-		Script<JOINTCONTROLER>(Part("PLAYER(Clone)/L.Arm")).hp = 0;
+		Script<JOINTCONTROLER>(GameScene.Find("PLAYER(Clone)/L.Arm")).hp = 0;
 		Run(1);
 		float arm = Angle("PLAYER(Clone)/L.Arm");
 		Hold(leftPunch, 20);
@@ -152,25 +148,25 @@ public class GameTests {
 	[Fact]
 	public void HitsCountFromFastFeetOnTheTorsoAndFastHandsOnTheHead (){
 		Fight();
-		GameObject torso = Part("PLAYER(Clone)/TorsoPlayer");
+		GameObject torso = GameScene.Find("PLAYER(Clone)/TorsoPlayer");
 		FIGHTCONTROL player = Script<FIGHTCONTROL>(torso);
-		Engine.Contact(torso, Part("ENEMY1(Clone)/R.Hand"), 8);
-		Engine.Contact(torso, Part("ENEMY1(Clone)/L.Foot"), 5);
+		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/R.Hand"), 8);
+		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/L.Foot"), 5);
 		Assert.Equal(3, player.hp);
 		Assert.False(Playing("hit sound"));
-		Engine.Contact(torso, Part("ENEMY1(Clone)/L.Foot"), 8);
+		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/L.Foot"), 8);
 		Assert.Equal(2, player.hp);
 		Assert.True(Playing("hit sound"));
-		Engine.Contact(torso, Part("ENEMY1(Clone)/R.Foot"), 8);
+		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/R.Foot"), 8);
 		Assert.Equal(1, player.alive);
-		Engine.Contact(torso, Part("ENEMY1(Clone)/L.Foot"), 8);
+		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/L.Foot"), 8);
 		Assert.Equal(0, player.alive);
 
 		FIGHTCONTROL enemy = Script<FIGHTCONTROL>(GameObject.Find("Torso"));
-		Engine.Contact(Part("ENEMY1(Clone)/Head"), Part("PLAYER(Clone)/L.Hand"), 5);
+		Engine.Contact(GameScene.Find("ENEMY1(Clone)/Head"), GameScene.Find("PLAYER(Clone)/L.Hand"), 5);
 		Run(2);
 		Assert.Equal(1, enemy.alive);
-		Engine.Contact(Part("ENEMY1(Clone)/Head"), Part("PLAYER(Clone)/L.Hand"), 6);
+		Engine.Contact(GameScene.Find("ENEMY1(Clone)/Head"), GameScene.Find("PLAYER(Clone)/L.Hand"), 6);
 		Run(1);
 		Assert.Equal(0, enemy.alive);
 	}
@@ -181,12 +177,12 @@ public class GameTests {
 		Assert.Equal(Color.white, Belt(1));
 		Kill(1);
 		Assert.Equal(2, Manager.level);
-		Assert.Equal(4, Part("ENEMY2(Clone)/Torso").transform.position.x);
+		Assert.Equal(4, GameScene.Find("ENEMY2(Clone)/Torso").transform.position.x);
 		Assert.Equal(Color.yellow, Belt(2));
 		GameObject.Find("TorsoPlayer").transform.position = new Vector3(3, 1, 0);
 		Kill(2);
 		Assert.Equal(3, Manager.level);
-		Assert.Equal(-4, Part("ENEMY3(Clone)/Torso").transform.position.x);
+		Assert.Equal(-4, GameScene.Find("ENEMY3(Clone)/Torso").transform.position.x);
 		Assert.Equal(Color.red, Belt(3));
 		Kill(3);
 		Assert.Equal(new Color(0.5f, 0.5f, 1), Belt(4));
@@ -219,9 +215,9 @@ public class GameTests {
 	[Fact]
 	public void ADeadPlayerFallsLimpThenLosesAndTheMenuComesBack (){
 		Fight();
-		GameObject torso = Part("PLAYER(Clone)/TorsoPlayer");
+		GameObject torso = GameScene.Find("PLAYER(Clone)/TorsoPlayer");
 		for (int i = 0; i < 3; i++){
-			Engine.Contact(torso, Part("ENEMY1(Clone)/L.Foot"), 8);
+			Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/L.Foot"), 8);
 		}
 		Run(1);
 		float arm = Angle("PLAYER(Clone)/R.Arm");
