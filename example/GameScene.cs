@@ -25,6 +25,7 @@ public static class GameScene {
 		manager.startposition1 = Child(game, "START1", -4, 0, 0);
 		manager.startposition2 = Child(game, "START2", 4, 0, 0);
 		Child(game, "BOX", 0, 0, 6).AddComponent<Rigidbody>();
+		Child(game, "FLOOR", 0, 0, 0);
 
 		FIGHTCONTROL player;
 		manager.newplayer = Fighter("PLAYER", "TorsoPlayer", "PLAYER", 1, out player);

@@ -374,7 +374,7 @@ public class FIGHTCONTROL : MonoBehaviour {
 		
 		// Only a foot moving faster than 5 counts as a hit on the torso; hands count only on the
 		// head.
-		if (collision.collider.gameObject.rigidbody.velocity.magnitude > 5){
+		if (collision.collider.gameObject.rigidbody != null && collision.collider.gameObject.rigidbody.velocity.magnitude > 5){
 			if (collision.collider.gameObject.name == "L.Foot"){
 				hp--;
 				hitaudio();

@@ -116,8 +116,9 @@ public class GAMEMANAGER : MonoBehaviour {
 		music = 0;
 		}
 		
+		// GetTouch(0) is read only while a finger is down.
+		if (Input.touchCount > 0){
 		if (dispmore == 0){
-			// GetTouch(0) is read with no touch count check.
 			if (Input.GetTouch(0).position.x > Screen.width*0){
 			if (Input.GetTouch(0).position.x < Screen.width*0.5){
 			if (Input.GetTouch(0).position.y > Screen.height*0.25){
@@ -156,6 +157,7 @@ public class GAMEMANAGER : MonoBehaviour {
 			}
 			}
 			}
+		}
 		}
 		
 		}

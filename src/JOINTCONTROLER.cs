@@ -51,7 +51,7 @@ public class JOINTCONTROLER : MonoBehaviour {
 		if (name == "Head"){
 		// The head loses hp to any fast hand, foot or "BOX" contact, so a single hit kills at the
 		// default hp of 1.
-		if (collision.collider.gameObject.rigidbody.velocity.magnitude > 5){
+		if (collision.collider.gameObject.rigidbody != null && collision.collider.gameObject.rigidbody.velocity.magnitude > 5){
 			if (collision.collider.gameObject.name == "L.Hand"){
 				hp--;
 				((FIGHTCONTROL) torso.GetComponent(typeof(FIGHTCONTROL))).hitaudio();

@@ -74,10 +74,12 @@ public static class Engine {
 		frames++;
 	}
 
-	// The physics reports that other struck body: other moves at speed, and the scripts of both
-	// are told, each seeing the other as collision.collider.
+	// The physics reports that other struck body: other moves at speed unless it has no rigidbody,
+	// such as the floor, and the scripts of both are told, each seeing the other as collision.collider.
 	public static void  Contact (GameObject body, GameObject other, float speed){
-		other.rigidbody.velocity = other.transform.forward * speed;
+		if (other.rigidbody != null){
+			other.rigidbody.velocity = other.transform.forward * speed;
+		}
 		Collide(body, other);
 		Collide(other, body);
 	}

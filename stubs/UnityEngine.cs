@@ -264,7 +264,8 @@ public static class Input {
 	public static Touch[] touches = new Touch[0];
 	public static int touchCount { get { return touches.Length; } }
 
-	public static Touch GetTouch (int index){ return index < touches.Length ? touches[index] : new Touch(); }
+	// Like the engine, an index past the touches of the frame throws.
+	public static Touch GetTouch (int index){ return touches[index]; }
 	public static bool GetKey (KeyCode key){ return Engine.keys.Contains(key); }
 }
 

@@ -152,6 +152,8 @@ public class GameTests {
 		FIGHTCONTROL player = Script<FIGHTCONTROL>(torso);
 		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/R.Hand"), 8);
 		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/L.Foot"), 5);
+		Engine.Contact(torso, GameScene.Find("GAME(Clone)/FLOOR"), 0);
+		Engine.Contact(GameScene.Find("PLAYER(Clone)/Head"), GameScene.Find("GAME(Clone)/FLOOR"), 0);
 		Assert.Equal(3, player.hp);
 		Assert.False(Playing("hit sound"));
 		Engine.Contact(torso, GameScene.Find("ENEMY1(Clone)/L.Foot"), 8);
