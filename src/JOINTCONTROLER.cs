@@ -24,8 +24,6 @@ public class JOINTCONTROLER : MonoBehaviour {
 		
 		JointMotor motor = hingeJoint.motor;
 		motor.force = this.force;
-		hingeJoint.motor = motor;
-		motor = hingeJoint.motor;
 		// With maxforce 1000 the integer division gives 11, so 30 degrees off target asks for 330
 		// degrees per second.
 		motor.targetVelocity = maxforce/90*(targetpos - hingeJoint.angle);
@@ -33,10 +31,7 @@ public class JOINTCONTROLER : MonoBehaviour {
 
 		
 		if (hp < 1){
-		motor = hingeJoint.motor;
 		motor.force = 0;
-		hingeJoint.motor = motor;
-		motor = hingeJoint.motor;
 		motor.targetVelocity = 0;
 		hingeJoint.motor = motor;
 		// Losing the head kills the whole fighter through its torso.
