@@ -75,8 +75,7 @@ public class FIGHTCONTROL : MonoBehaviour {
 			// Turns only outside a 10 degree cone; inside it dirNum keeps its last value but is
 			// not used.
 			if (currentangle > 10){
-			Vector3 targetDir = target.transform.position - transform.position;
-			dirNum = AngleDir (transform.forward, targetDir, transform.up);
+			dirNum = AngleDir (transform.forward, targetvector, transform.up);
 			}
 			
 			if (currentangle > 10){
